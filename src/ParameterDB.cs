@@ -1,0 +1,13 @@
+namespace DriveDemo
+{
+    public class ParameterDB
+    {
+        public int ID { set; get; }
+        public string Name {set; get;}
+        public int Value { set; get; }
+
+        public ParameterDB()
+        {
+        }
+    }
+}
