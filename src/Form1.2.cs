@@ -10,22 +10,6 @@ namespace DriveDemo
     /// </summary>
     public partial class Form1 : System.Windows.Forms.Form
     {
-        /// CONSTRUCTOR of the Form1
-        public Form1()
-        {
-            //
-            // Required for Windows Form Designer support
-            //
-            InitializeComponent();
-        }
-
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            Hide();
-            e.Cancel = true; // tell the form not to go quietly into that good night
-        }
-
-
         public byte Display_Status
         {
             set
@@ -361,6 +345,7 @@ namespace DriveDemo
             set
             {
                 decimal iu_rms = value * 1.001m;
+                I_U_rms = (double)iu_rms;
                 lb_IHV_U_rms.Text = iu_rms.ToString("00.0") + "A";
                 LogWindow.RealtimeChartAddPoint("I_rms_U", iu_rms);
             }
@@ -371,6 +356,7 @@ namespace DriveDemo
             set
             {
                 decimal iv_rms = value * 1.001m;
+                I_V_rms = (double)iv_rms;
                 lb_IHV_V_rms.Text = iv_rms.ToString("00.0") + "A";
                 LogWindow.RealtimeChartAddPoint("I_rms_V", iv_rms);
             }
@@ -381,6 +367,7 @@ namespace DriveDemo
             set
             {
                 decimal iw_rms = value * 1.001m;
+                I_W_rms = (double)iw_rms;
                 lb_IHV_W_rms.Text = iw_rms.ToString("00.0") + "A";
                 LogWindow.RealtimeChartAddPoint("I_rms_W", iw_rms);
             }
@@ -426,7 +413,7 @@ namespace DriveDemo
             lb_PHV_SOUT.Text = S_OUT.ToString("0") + "VA";
             LogWindow.RealtimeChartAddPoint("S_OUT", (decimal)S_OUT);
 
-            lb_PHV_POUT.Text = P_OUT.ToString("0") + "VA";
+            lb_PHV_POUT.Text = P_OUT.ToString("0") + "W";
             LogWindow.RealtimeChartAddPoint("P_OUT", (decimal)P_OUT);
         }
 

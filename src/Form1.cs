@@ -2,8 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Runtime;
 using System.Runtime.Remoting.Messaging;
-using WinUsb;
-using CarSimulator;
+using System.Threading;
 
 
 
@@ -232,12 +231,12 @@ namespace DriveDemo
         {
             IGBT_NTC = new NTC_CalcHelper
             (
-                setton: 5000,
-                setvon: 5.0M,
-                setr: 4700,
-                setbeta: 3433,
-                setvtolerance: 3.3M,
-                setmaxadc: 4096
+                R25C_: 5000,
+                Vpu_: 5.0M,
+                Rpu_: 4700,
+                beta_: 3433,
+                ADC_Vref_: 3.3M,
+                ADC_Res_: 4096
             );
 
             // HV Errors
@@ -255,6 +254,14 @@ namespace DriveDemo
             errSELV_labels_curr[0] = lbl_errSELV_current_b00; errSELV_labels_curr[1] = lbl_errSELV_current_b01; errSELV_labels_curr[2] = lbl_errSELV_current_b02; errSELV_labels_curr[3] = lbl_errSELV_current_b03; errSELV_labels_curr[4] = lbl_errSELV_current_b04; errSELV_labels_curr[5] = lbl_errSELV_current_b05; errSELV_labels_curr[6] = lbl_errSELV_current_b06; errSELV_labels_curr[7] = lbl_errSELV_current_b07;
             errSELV_labels_curr[8] = lbl_errSELV_current_b08; errSELV_labels_curr[9] = lbl_errSELV_current_b09; errSELV_labels_curr[10] = lbl_errSELV_current_b10; errSELV_labels_curr[11] = lbl_errSELV_current_b11; errSELV_labels_curr[12] = lbl_errSELV_current_b12; errSELV_labels_curr[13] = lbl_errSELV_current_b13; errSELV_labels_curr[14] = lbl_errSELV_current_b14; errSELV_labels_curr[15] = lbl_errSELV_current_b15;
             errSELV_labels_curr[16] = lbl_errSELV_current_b16; errSELV_labels_curr[17] = lbl_errSELV_current_b17; errSELV_labels_curr[18] = lbl_errSELV_current_b18; errSELV_labels_curr[19] = lbl_errSELV_current_b19; errSELV_labels_curr[20] = lbl_errSELV_current_b20; errSELV_labels_curr[21] = lbl_errSELV_current_b21; errSELV_labels_curr[22] = lbl_errSELV_current_b22; errSELV_labels_curr[23] = lbl_errSELV_current_b23;
+
+            if (LogWindow == null)
+            {
+                // Launch communication thread
+                CommCheckThread = new Thread(this.HSSI_Communication);
+                CommCheckThread.IsBackground = true;
+                CommCheckThread.Start();
+            }
         }
 
         //========================================================================= 

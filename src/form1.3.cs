@@ -23,165 +23,6 @@ namespace DriveDemo
     private Label[] lbl_errHVcurrent;
     private Label[] lbl_errHVlatch;
 
-    private IContainer components = null;
-    private PictureBox pictureBox1;
-    private Label lb_VLV_24V;
-    private Label lb_VLV_6V;
-    private Label lb_VLV_9VSpeed;
-    private Label lb_VLV_V5GPHSSI;
-    private Label lb_VLV_V5CAN;
-    private Label lb_VLV_V5Sense;
-    private Label lb_VLV_V5Display;
-    private Label lb_VLV_3V3uC;
-    private Label lb_VLV_VUSBin;
-    private Label lb_IFMode;
-    private Label lb_FanMain_DC;
-    private Label lb_FanMain_speed;
-    private Label lb_TLV_Cooler;
-    private Label lb_FanAux_stat;
-    private Label lb_VHV_15V;
-    private Label lb_VHV_5V;
-    private Label lb_VHV_3V3uC;
-    private Label lb_VHV_3V3Sense;
-    private Label lb_THV_Tsense1;
-    private Label lb_THV_Tsense2;
-    private Label lb_THV_T_board;
-    private Label lb_THV_T_cool;
-    private Label lb_THV_T_ambiant;
-    private Label lb_THV_Tsense_out;
-    private Label lb_THV_TIGBT;
-    private Label lb_IFStat_Display;
-    private Label lb_OCD1_Latch;
-    private Label lb_OCD2;
-    private Label lb_VHV_ACR;
-    private Label lb_Fault_HV_stat;
-    private Label lb_Fault_LV_stat;
-    private Label lb_UART_stat_LV;
-    private Label lb_BoardStat_LV;
-    private Label lb_BoardStat_HV;
-    private Label lb_ReSync_cntr;
-    private Label lb_LatchStat_HV;
-    private Label lb_Fault_out_HV;
-    private Label lb_Fault_in_HV;
-    private Label lb_UART_stat_HV;
-    private Label lb_VHV_DCL;
-    private Label lbl_errHV_current_b00;
-    private Label lbl_errHV_current_b01;
-    private Label lbl_errHV_current_b02;
-    private Label lbl_errHV_current_b03;
-    private Label lbl_errHV_current_b04;
-    private Label lbl_errHV_current_b05;
-    private Label lbl_errHV_current_b06;
-    private Label lbl_errHV_current_b07;
-    private Label lbl_errHV_current_b08;
-    private Label lbl_errHV_current_b09;
-    private Label lbl_errHV_current_b10;
-    private Label lbl_errHV_current_b11;
-    private Label lbl_errHV_current_b12;
-    private Label lbl_errHV_current_b13;
-    private Label lbl_errHV_current_b14;
-    private Label lbl_errHV_current_b15;
-    private Label lbl_errHV_current_b16;
-    private Label lbl_errHV_current_b17;
-    private Label lbl_errHV_current_b18;
-    private Label lbl_errHV_current_b19;
-    private Label lbl_errHV_current_b20;
-    private Label lbl_errHV_current_b21;
-    private Label lbl_errHV_current_b22;
-    private Label lbl_errHV_current_b23;
-    private Label lbl_errHV_current_b24;
-    private Label lbl_errHV_current_b25;
-    private Label lbl_errHV_current_b26;
-    private Label lbl_errHV_current_b27;
-    private Label lbl_errHV_current_b28;
-    private Label lbl_errHV_current_b29;
-    private Label lbl_errHV_current_b30;
-    private Label lbl_errHV_current_b31;
-    private Label lbl_errSELV_current_b00;
-    private Label lbl_errSELV_current_b01;
-    private Label lbl_errSELV_current_b02;
-    private Label lbl_errSELV_current_b03;
-    private Label lbl_errSELV_current_b04;
-    private Label lbl_errSELV_current_b05;
-    private Label lbl_errSELV_current_b06;
-    private Label lbl_errSELV_current_b07;
-    private Label lbl_errSELV_current_b08;
-    private Label lbl_errSELV_current_b09;
-    private Label lbl_errSELV_current_b10;
-    private Label lbl_errSELV_current_b11;
-    private Label lbl_errSELV_current_b12;
-    private Label lbl_errSELV_current_b13;
-    private Label lbl_errSELV_current_b14;
-    private Label lbl_errSELV_current_b15;
-    private Label lbl_errSELV_current_b16;
-    private Label lbl_errSELV_current_b17;
-    private Label lbl_errSELV_current_b18;
-    private Label lbl_errSELV_current_b19;
-    private Label lbl_errSELV_current_b20;
-    private Label lbl_errSELV_current_b21;
-    private Label lbl_errSELV_current_b22;
-    private Label lbl_errSELV_current_b23;
-    private GroupBox groupBox1;
-    private TabControl tabControl1;
-    private TabPage tabPage1;
-    private TabPage tabPage2;
-    private Label lbl_errHV_latch_b00;
-    private Label lbl_errHV_latch_b01;
-    private Label lbl_errHV_latch_b02;
-    private Label lbl_errHV_latch_b03;
-    private Label lbl_errHV_latch_b04;
-    private Label lbl_errHV_latch_b05;
-    private Label lbl_errHV_latch_b06;
-    private Label lbl_errHV_latch_b07;
-    private Label lbl_errHV_latch_b08;
-    private Label lbl_errHV_latch_b09;
-    private Label lbl_errHV_latch_b10;
-    private Label lbl_errHV_latch_b11;
-    private Label lbl_errHV_latch_b12;
-    private Label lbl_errHV_latch_b13;
-    private Label lbl_errHV_latch_b14;
-    private Label lbl_errHV_latch_b15;
-    private Label lbl_errHV_latch_b16;
-    private Label lbl_errHV_latch_b17;
-    private Label lbl_errHV_latch_b18;
-    private Label lbl_errHV_latch_b19;
-    private Label lbl_errHV_latch_b20;
-    private Label lbl_errHV_latch_b21;
-    private Label lbl_errHV_latch_b22;
-    private Label lbl_errHV_latch_b23;
-    private Label lbl_errHV_latch_b24;
-    private Label lbl_errHV_latch_b25;
-    private Label lbl_errHV_latch_b26;
-    private Label lbl_errHV_latch_b27;
-    private Label lbl_errHV_latch_b28;
-    private Label lbl_errHV_latch_b29;
-    private Label lbl_errHV_latch_b30;
-    private Label lbl_errHV_latch_b31;
-    private ToolTip toolTip1;
-    private Label lb_VLV_24V_STO;
-    private Label lb_VHV_GD_SUP;
-    private Label lb_THV_TIGBT_LUT;
-    private GroupBox groupBox2;
-    private Label lb_IHV_W_rms;
-    private Label label6;
-    private Label lb_IHV_V_rms;
-    private Label label4;
-    private Label lb_PHV_phase;
-    private Label label12;
-    private Label lb_IHV_IDC_rms;
-    private Label label9;
-    private Label lb_IHV_U_rms;
-    private Label label2;
-    private Label label11;
-    private Label label8;
-    private Label label1;
-    private Label label14;
-    private Label lb_VHV_ACR_ripple;
-    private GroupBox groupBox3;
-    private Label lb_PHV_POUT;
-    private Label lb_PHV_SOUT;
-    private Label label7;
-    private Label label5;
 
     public Form1()
     {
@@ -216,13 +57,6 @@ namespace DriveDemo
       p_lv = new Packet(2);
     }
 
-    private void Form1_Load(object sender, EventArgs e)
-    {
-      // Launch communication thread
-      CommCheckThread = new Thread(this.HSSI_Communication);
-      CommCheckThread.Start();
-    }
-
     private void Form1_FormClosing(object sender, FormClosingEventArgs e)
     {
       // Wait for communication thread to exit
@@ -230,6 +64,11 @@ namespace DriveDemo
       if (CommCheckThread != null && CommCheckThread.IsAlive)
       {
         CommCheckThread.Join();
+      }
+      if (LogWindow != null)
+      {
+        Hide();
+        e.Cancel = true; // tell the form not to go quietly into that good night
       }
     }
 
@@ -266,7 +105,7 @@ namespace DriveDemo
         lb_IHV_W_rms.Text = p_lv.know_LV_ptr("IHV_W_rms");
         lb_IHV_IDC_rms.Text = p_lv.know_LV_ptr("IHV_IDC_rms");
 
-        lb_VLV_24V.Text = p_lv.know_LV_ptr("VHV_ACR");
+        lb_VLV_24V.Text = p_lv.know_LV_ptr("VLV_V24");
         lb_VLV_6V.Text = p_lv.know_LV_ptr("VLV_V6");
         lb_VLV_9VSpeed.Text = p_lv.know_LV_ptr("VLV_V9");
         lb_VLV_V5GPHSSI.Text = p_lv.know_LV_ptr("VLV_V5GPHSSI");
