@@ -112,7 +112,6 @@ namespace DriveBoard
             int duty = running ? Math.Min(100, 20 + amplitude / 20) : 0;
             int dcl = 1407 + wobble;                 // 325 V
             double s = dcl * 0.23092 * duty / 100.0 / Math.Sqrt(2.0) * 1.154 * Math.Sqrt(3.0) * current;
-            uint boardHV = running ? 0u : 1u << 31;  // FLT IN while the motor is stopped
             var v = new Dictionary<string, int>
             {
                 { "IHV_U_rms", current }, { "IHV_V_rms", current }, { "IHV_W_rms", current },
@@ -131,9 +130,9 @@ namespace DriveBoard
                 { "THV_T_Board", 2490 - 30 * heat }, { "THV_T_cool", 2600 - 40 * heat }, { "THV_T_ambiant", 2602 },
                 { "THV_T_sense_out", 2560 - 50 * heat }, { "THV_T_IGBT_NTC", 3239 - 55 * heat + wobble },
                 { "Fault_in", 0 }, { "OCD1", (int)(latch >> 29) & 1 }, { "OCD2", 0 }, { "Fault_out", 0 },
-                { "Status_HV", (int)boardHV }, { "Latch_HV", (int)latch }, { "Fault_HV", latch != 0 ? 1 : 0 },
+                { "Status_HV", (int)latch }, { "Latch_HV", (int)latch }, { "Fault_HV", latch != 0 ? 1 : 0 },
                 { "UART_stat_Out", 0 }, { "PHV_SOUT", (int)s }, { "PHV_POUT", (int)(s * Math.Cos(3000 / 32767.0 * 2 * Math.PI)) },
-                { "Errors_SELV", 0 }, { "Status_H_HV_Current", (int)(boardHV | latch) }
+                { "Errors_SELV", 0 }, { "Status_H_HV_Current", (int)latch }
             };
             return v;
         }
