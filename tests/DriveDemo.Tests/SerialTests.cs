@@ -9,66 +9,49 @@ namespace DriveDemo.Tests
 {
     /// The serial links: Bluetooth mode of USBIF (UARTIF) and the HSSI demo window with Packet.
     /// They need the stand-in board's links: run through stubs/links.sh.
-    public class SerialTests
+    public class SerialTests : IDisposable
     {
+        readonly Main main = Ui.StartMain();
+
+        public void Dispose()
+        {
+            Ui.Close(main);
+        }
+
         [Fact]
         public void BluetoothConnectPollAndCommandGoOverTheSerialLink()
         {
-            Main main = Ui.StartMain();
-            try
-            {
-                Ui.Click(main, new[] { "/tmp/ttyDriveBT" }, "Connection", "Bluetooth...");
-                Ui.WaitForLog(main, "XMC Board Connected - FW 1.4.2");
-                Label mode = Ui.Find<Label>(Ui.Diagnostics(), "lb_IFMode");
-                Ui.WaitFor(() => mode.Text == "BT", "a poll over the serial link", 3000);
-                Ui.Click(main, "Motor", "Toggle LED");
-                Ui.WaitForLog(main, "LED on");
-                Ui.Click(main, "Connection", "Disconnect");
-            }
-            finally
-            {
-                Ui.Close(main);
-            }
+            Ui.Click(main, new[] { "/tmp/ttyDriveBT" }, "Connection", "Bluetooth...");
+            Ui.WaitForLog(main, "XMC Board Connected - FW 1.4.2");
+            Label mode = Ui.Find<Label>(Ui.Diagnostics(), "lb_IFMode");
+            Ui.WaitFor(() => mode.Text == "BT", "a poll over the serial link", 3000);
+            Ui.Click(main, "Motor", "Toggle LED");
+            Ui.WaitForLog(main, "LED on");
+            Ui.Click(main, "Connection", "Disconnect");
         }
 
         [Fact]
         public void BluetoothToAWrongPortIsLogged()
         {
-            Main main = Ui.StartMain();
-            try
-            {
-                Ui.Click(main, new[] { "/tmp/ttyDriveNone" }, "Connection", "Bluetooth...");
-                Ui.WaitForLog(main, "ERROR: Connection to COM Port failed");
-            }
-            finally
-            {
-                Ui.Close(main);
-            }
+            Ui.Click(main, new[] { "/tmp/ttyDriveNone" }, "Connection", "Bluetooth...");
+            Ui.WaitForLog(main, "ERROR: Connection to COM Port failed");
         }
 
         [Fact]
         public void HSSIWindowShowsBothBoardsRawValuesUntilClosed()
         {
-            Main main = Ui.StartMain();
-            try
-            {
-                Ui.Click(main, "View", "HSSI Diagnostics");
-                Form1 hssi = Application.OpenForms.OfType<Form1>().Last();
-                Label display = Ui.Find<Label>(hssi, "lb_IFStat_Display");
-                Ui.WaitFor(() => display.Text == "DEMOandTest", "a full HSSI refresh", 5000);
-                Assert.StartsWith("29", Ui.Find<Label>(hssi, "lb_VLV_24V").Text);
-                Assert.Equal("0", Ui.Find<Label>(hssi, "lb_PHV_POUT").Text);
-                Assert.StartsWith("14", Ui.Find<Label>(hssi, "lb_VHV_DCL").Text);
+            Ui.Click(main, "View", "HSSI Diagnostics");
+            Form1 hssi = Application.OpenForms.OfType<Form1>().Last();
+            Label display = Ui.Find<Label>(hssi, "lb_IFStat_Display");
+            Ui.WaitFor(() => display.Text == "DEMOandTest", "a full HSSI refresh", 5000);
+            Assert.StartsWith("29", Ui.Find<Label>(hssi, "lb_VLV_24V").Text);
+            Assert.Equal("0", Ui.Find<Label>(hssi, "lb_PHV_POUT").Text);
+            Assert.StartsWith("14", Ui.Find<Label>(hssi, "lb_VHV_DCL").Text);
 
-                Thread thread = (Thread)typeof(Form1).GetField("CommCheckThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hssi);
-                hssi.Close();
-                Assert.False(thread.IsAlive);
-                Assert.True(hssi.IsDisposed);
-            }
-            finally
-            {
-                Ui.Close(main);
-            }
+            Thread thread = (Thread)typeof(Form1).GetField("CommCheckThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hssi);
+            hssi.Close();
+            Assert.False(thread.IsAlive);
+            Assert.True(hssi.IsDisposed);
         }
 
         [Fact]
