@@ -23,7 +23,6 @@ namespace DriveDemo
     private Label[] lbl_errHVcurrent;
     private Label[] lbl_errHVlatch;
 
-
     public Form1()
     {
       p_hv = new Packet(2);
