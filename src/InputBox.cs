@@ -29,8 +29,11 @@ namespace DriveDemo
                 if (e.KeyChar == (char)13) prompt.Close();
             };
             textBox.Select();
-            prompt.ShowDialog();
-            return textBox.Text;
+            using (prompt)
+            {
+                prompt.ShowDialog();
+                return textBox.Text;
+            }
         }
 
         public static string ShowDialog(string text, string caption, string initvalue)
@@ -60,8 +63,11 @@ namespace DriveDemo
             textBox.Select();
             textBox.SelectionStart = 0;
             textBox.SelectionLength = textBox.Text.Length;
-            prompt.ShowDialog();
-            return textBox.Text;
+            using (prompt)
+            {
+                prompt.ShowDialog();
+                return textBox.Text;
+            }
         }
 
     }

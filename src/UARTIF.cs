@@ -116,7 +116,7 @@ namespace DriveDemo
 
                                         break;
                                     }
-                                    indexptr++;
+                                    if (indexptr < resBuffer.Length - 1) indexptr++;   // a longer text is cut, its end stays in the last byte
                                 }
                             }
                             else

@@ -154,7 +154,7 @@ namespace DriveDemo
                         }
                         catch
                         {
-                            
+                            continue;   // pass on nothing half read: a lost device fails the next read too
                         }
                         object res = myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ResBuffer);
                         if (receivebuffer[0] == 0x02)
@@ -167,14 +167,21 @@ namespace DriveDemo
 
                         byte[] ResBuffer = new byte[bytesToRead + 1];
                         ResBuffer[0] = receivebuffer[0];
-                        byte cnt = 1;
+                        int cnt = 1;
 
-                        while (receivebuffer[0] != 0x0A)
+                        try
                         {
-                            WinUSBInterface.InPipe.Read(receivebuffer);
+                            while (receivebuffer[0] != 0x0A)
+                            {
+                                WinUSBInterface.InPipe.Read(receivebuffer);
 
-                            ResBuffer[cnt] = receivebuffer[0];
-                            cnt++;
+                                ResBuffer[cnt] = receivebuffer[0];
+                                if (cnt < bytesToRead) cnt++;   // a longer text is cut, its end stays in the last byte
+                            }
+                        }
+                        catch
+                        {
+                            continue;   // pass on nothing half read: a lost device fails the next read too
                         }
 
 
@@ -192,6 +199,7 @@ namespace DriveDemo
                         }
                         catch
                         {
+                            continue;   // pass on nothing half read: a lost device fails the next read too
                         }
 
                         myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ResBuffer);
@@ -295,6 +303,10 @@ namespace DriveDemo
                     }
                     catch
                     {
+                        myFormControl.Invoke((MethodInvoker)(() =>
+                        {
+                            myFormControl.Log("ERROR: Command could not be sent to device", Main.LogType.ERROR);
+                        }));
                     }
                 }
                 else

@@ -62,7 +62,7 @@ namespace DriveDemo
       stopCommunication = true;
       if (CommCheckThread != null && CommCheckThread.IsAlive)
       {
-        CommCheckThread.Join();
+        while (!CommCheckThread.Join(10)) Application.DoEvents();   // lets a label update the thread waits for run
       }
       if (LogWindow != null)
       {
@@ -87,92 +87,101 @@ namespace DriveDemo
           p_hv.receive_upload_req(true);
           p_lv.receive_lv_demo(true);
         }
-        catch { Console.WriteLine("error"); }
+        catch { Console.WriteLine("error"); continue; }   // show no missing values
 
-        string pout = p_hv.know_data_ptr("PHV_POUT");
-        lb_PHV_POUT.Text = pout;
-        string sout = p_hv.know_data_ptr("PHV_SOUT");
-        lb_PHV_SOUT.Text = sout;
-        p_hv.ResetCommunication();
-
-        lb_VHV_DCL.Text = p_lv.know_LV_ptr("VHV_DCL");
-        lb_VHV_ACR.Text = p_lv.know_LV_ptr("VHV_ACR");
-        lb_VHV_ACR_ripple.Text = p_lv.know_LV_ptr("VHV_ACR_ripple");
-        lb_PHV_phase.Text = p_lv.know_LV_ptr("PHV_phase");
-        lb_IHV_U_rms.Text = p_lv.know_LV_ptr("IHV_U_rms");
-        lb_IHV_V_rms.Text = p_lv.know_LV_ptr("IHV_V_rms");
-        lb_IHV_W_rms.Text = p_lv.know_LV_ptr("IHV_W_rms");
-        lb_IHV_IDC_rms.Text = p_lv.know_LV_ptr("IHV_IDC_rms");
-
-        lb_VLV_24V.Text = p_lv.know_LV_ptr("VLV_V24");
-        lb_VLV_6V.Text = p_lv.know_LV_ptr("VLV_V6");
-        lb_VLV_9VSpeed.Text = p_lv.know_LV_ptr("VLV_V9");
-        lb_VLV_V5GPHSSI.Text = p_lv.know_LV_ptr("VLV_V5GPHSSI");
-        lb_VLV_V5CAN.Text = p_lv.know_LV_ptr("VLV_V5CAN");
-        lb_VLV_V5Sense.Text = p_lv.know_LV_ptr("VLV_Vsense");
-        lb_VLV_V5Display.Text = p_lv.know_LV_ptr("VLV_Vdisp");
-        lb_VLV_3V3uC.Text = p_lv.know_LV_ptr("VLV_V33");
-        lb_VLV_VUSBin.Text = p_lv.know_LV_ptr("VLV_Vusb");
-        lb_IFMode.Text = p_lv.know_LV_ptr("IFMode");
-        lb_FanMain_DC.Text = p_lv.know_LV_ptr("FanMain_dc");
-        lb_FanMain_speed.Text = p_lv.know_LV_ptr("FanMain_speed");
-        lb_TLV_Cooler.Text = p_lv.know_LV_ptr("TLV_Tcoolair");
-        lb_FanAux_stat.Text = p_lv.know_LV_ptr("FanAux_ctrl");
-
-        lb_VHV_15V.Text = p_lv.know_LV_ptr("VHV_V15");
-        lb_VHV_5V.Text = p_lv.know_LV_ptr("VHV_V5");
-        lb_VHV_3V3uC.Text = p_lv.know_LV_ptr("VHV_V3V3uC");
-        lb_VHV_3V3Sense.Text = p_lv.know_LV_ptr("VHV_V3V3Sense");
-        lb_THV_Tsense1.Text = p_lv.know_LV_ptr("THV_T_Sense1");
-        lb_THV_Tsense2.Text = p_lv.know_LV_ptr("THV_T_Sense2");
-        lb_THV_T_board.Text = p_lv.know_LV_ptr("THV_T_Board");
-        lb_THV_T_cool.Text = p_lv.know_LV_ptr("THV_T_cool");
-        lb_THV_T_ambiant.Text = p_lv.know_LV_ptr("THV_T_ambiant");
-        lb_THV_Tsense_out.Text = p_lv.know_LV_ptr("THV_T_sense_out");
-        lb_THV_TIGBT.Text = p_lv.know_LV_ptr("THV_T_IGBT_NTC");
-
-        lb_IFStat_Display.Text = "DEMOandTest";
-
-        lb_OCD1_Latch.Text = p_lv.know_LV_ptr("OCD1");
-        lb_OCD2.Text = p_lv.know_LV_ptr("OCD2");
-        lb_Fault_HV_stat.Text = p_lv.know_LV_ptr("Fault_in");
-        lb_Fault_LV_stat.Text = p_lv.know_LV_ptr("Fault_out");
-        lb_UART_stat_LV.Text = p_lv.know_LV_ptr("UART_stat_In");
-        lb_BoardStat_LV.Text = p_lv.know_LV_ptr("Status_SELV");
-        lb_BoardStat_HV.Text = p_lv.know_LV_ptr("Status_HV");
-        lb_ReSync_cntr.Text = "ReSync: " + p_lv.know_LV_ptr("Resync_cntr").ToString();
-        lb_LatchStat_HV.Text = p_lv.know_LV_ptr("Latch_HV");
-        lb_Fault_out_HV.Text = p_lv.know_LV_ptr("Fault_out");
-        lb_Fault_in_HV.Text = p_lv.know_LV_ptr("Fault_in");
-        lb_UART_stat_HV.Text = p_lv.know_LV_ptr("UART_stat_Out");
-
-        lb_PHV_POUT.Text = p_lv.know_LV_ptr("PHV_POUT");
-        lb_PHV_SOUT.Text = p_lv.know_LV_ptr("PHV_SOUT");
-
-        for (int i = 0; i < 32; i++)
+        Invoke((MethodInvoker)(() =>   // the labels belong to the UI thread
         {
-          if (i < 24)
+          string pout = p_hv.know_data_ptr("PHV_POUT");
+          lb_PHV_POUT.Text = pout;
+          string sout = p_hv.know_data_ptr("PHV_SOUT");
+          lb_PHV_SOUT.Text = sout;
+          p_hv.ResetCommunication();
+
+          lb_VHV_DCL.Text = p_lv.know_LV_ptr("VHV_DCL");
+          lb_VHV_ACR.Text = p_lv.know_LV_ptr("VHV_ACR");
+          lb_VHV_ACR_ripple.Text = p_lv.know_LV_ptr("VHV_ACR_ripple");
+          lb_PHV_phase.Text = p_lv.know_LV_ptr("PHV_phase");
+          lb_IHV_U_rms.Text = p_lv.know_LV_ptr("IHV_U_rms");
+          lb_IHV_V_rms.Text = p_lv.know_LV_ptr("IHV_V_rms");
+          lb_IHV_W_rms.Text = p_lv.know_LV_ptr("IHV_W_rms");
+          lb_IHV_IDC_rms.Text = p_lv.know_LV_ptr("IHV_IDC_rms");
+
+          lb_VLV_24V.Text = p_lv.know_LV_ptr("VLV_V24");
+          lb_VLV_6V.Text = p_lv.know_LV_ptr("VLV_V6");
+          lb_VLV_9VSpeed.Text = p_lv.know_LV_ptr("VLV_V9");
+          lb_VLV_V5GPHSSI.Text = p_lv.know_LV_ptr("VLV_V5GPHSSI");
+          lb_VLV_V5CAN.Text = p_lv.know_LV_ptr("VLV_V5CAN");
+          lb_VLV_V5Sense.Text = p_lv.know_LV_ptr("VLV_Vsense");
+          lb_VLV_V5Display.Text = p_lv.know_LV_ptr("VLV_Vdisp");
+          lb_VLV_3V3uC.Text = p_lv.know_LV_ptr("VLV_V33");
+          lb_VLV_VUSBin.Text = p_lv.know_LV_ptr("VLV_Vusb");
+          lb_IFMode.Text = p_lv.know_LV_ptr("IFMode");
+          lb_FanMain_DC.Text = p_lv.know_LV_ptr("FanMain_dc");
+          lb_FanMain_speed.Text = p_lv.know_LV_ptr("FanMain_speed");
+          lb_TLV_Cooler.Text = p_lv.know_LV_ptr("TLV_Tcoolair");
+          lb_FanAux_stat.Text = p_lv.know_LV_ptr("FanAux_ctrl");
+
+          lb_VHV_15V.Text = p_lv.know_LV_ptr("VHV_V15");
+          lb_VHV_5V.Text = p_lv.know_LV_ptr("VHV_V5");
+          lb_VHV_3V3uC.Text = p_lv.know_LV_ptr("VHV_V3V3uC");
+          lb_VHV_3V3Sense.Text = p_lv.know_LV_ptr("VHV_V3V3Sense");
+          lb_THV_Tsense1.Text = p_lv.know_LV_ptr("THV_T_Sense1");
+          lb_THV_Tsense2.Text = p_lv.know_LV_ptr("THV_T_Sense2");
+          lb_THV_T_board.Text = p_lv.know_LV_ptr("THV_T_Board");
+          lb_THV_T_cool.Text = p_lv.know_LV_ptr("THV_T_cool");
+          lb_THV_T_ambiant.Text = p_lv.know_LV_ptr("THV_T_ambiant");
+          lb_THV_Tsense_out.Text = p_lv.know_LV_ptr("THV_T_sense_out");
+          lb_THV_TIGBT.Text = p_lv.know_LV_ptr("THV_T_IGBT_NTC");
+
+          lb_IFStat_Display.Text = "DEMOandTest";
+
+          lb_OCD1_Latch.Text = p_lv.know_LV_ptr("OCD1");
+          lb_OCD2.Text = p_lv.know_LV_ptr("OCD2");
+          lb_Fault_HV_stat.Text = p_lv.know_LV_ptr("Fault_in");
+          lb_Fault_LV_stat.Text = p_lv.know_LV_ptr("Fault_out");
+          lb_UART_stat_LV.Text = p_lv.know_LV_ptr("UART_stat_In");
+          lb_BoardStat_LV.Text = p_lv.know_LV_ptr("Status_SELV");
+          lb_BoardStat_HV.Text = p_lv.know_LV_ptr("Status_HV");
+          lb_ReSync_cntr.Text = "ReSync: " + p_lv.know_LV_ptr("Resync_cntr").ToString();
+          lb_LatchStat_HV.Text = p_lv.know_LV_ptr("Latch_HV");
+          lb_Fault_out_HV.Text = p_lv.know_LV_ptr("Fault_out");
+          lb_Fault_in_HV.Text = p_lv.know_LV_ptr("Fault_in");
+          lb_UART_stat_HV.Text = p_lv.know_LV_ptr("UART_stat_Out");
+
+          lb_PHV_POUT.Text = p_lv.know_LV_ptr("PHV_POUT");
+          lb_PHV_SOUT.Text = p_lv.know_LV_ptr("PHV_SOUT");
+
+          for (int i = 0; i < 32; i++)
           {
-            if (IsBitSet(Convert.ToInt32(p_lv.know_LV_ptr("Errors_SELV")), i) == 0)
+            if (i < 24)
             {
-              lbl_errSelv[i].BackColor = System.Drawing.Color.LawnGreen;
+              if (IsBitSet(Convert.ToInt32(p_lv.know_LV_ptr("Errors_SELV")), i) == 0)
+              {
+                lbl_errSelv[i].BackColor = System.Drawing.Color.LawnGreen;
+              }
+              else
+              {
+                lbl_errSelv[i].BackColor = System.Drawing.Color.Red;
+              }
+            }
+            if (IsBitSet(Convert.ToInt32(p_lv.know_LV_ptr("Status_H_HV_Current")), i) == 0)
+            {
+              lbl_errHVcurrent[i].BackColor = System.Drawing.Color.LawnGreen;
             }
             else
             {
-              lbl_errSelv[i].BackColor = System.Drawing.Color.Red;
+              lbl_errHVcurrent[i].BackColor = System.Drawing.Color.Red;
+            }
+            if (IsBitSet(Convert.ToInt32(p_lv.know_LV_ptr("Latch_HV")), i) == 0)
+            {
+              lbl_errHVlatch[i].BackColor = System.Drawing.Color.Silver;
+            }
+            else
+            {
+              lbl_errHVlatch[i].BackColor = System.Drawing.Color.Red;
             }
           }
-          if (IsBitSet(Convert.ToInt32(p_lv.know_LV_ptr("Status_H_HV_Current")), i) == 0)
-          {
-            lbl_errHVcurrent[i].BackColor = System.Drawing.Color.LawnGreen;
-            lbl_errHVlatch[i].BackColor = System.Drawing.Color.Silver;
-          }
-          else
-          {
-            lbl_errHVcurrent[i].BackColor = System.Drawing.Color.Red;
-            lbl_errHVlatch[i].BackColor = System.Drawing.Color.Red;
-          }
-        }
+        }));
 
       }
     }

@@ -37,6 +37,16 @@ namespace DriveDemo.Tests
         }
 
         [Fact]
+        public void UnplugDuringAStatusTextIsLoggedAndEndsTheLink()
+        {
+            Ui.ConnectUSB(main);
+            Ui.UnplugDuring(main, 0x01, (byte)'L', (byte)'E');
+            Ui.WaitForLog(main, "ERROR: Connection to device is lost");
+            Ui.Click(main, "Motor", "Start");
+            Ui.WaitForLog(main, "ERROR: Device is not Connected");
+        }
+
+        [Fact]
         public void CommandWithoutALinkIsRefused()
         {
             Ui.Click(main, "Motor", "Start");

@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO.Ports;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -31,6 +33,25 @@ namespace DriveDemo.Tests
         }
 
         [Fact]
+        public void BluetoothStatusTextLongerThanTheReaderHoldsIsCutAndTheLinkGoesOn()
+        {
+            // the board answers the version request with a text of 150 zeros, then with its version
+            Process board = Ui.FakeBoard("/tmp/ttyDriveFake", "head -c 16 >/dev/null; printf '\\001%0150d\\010\\002\\001\\004\\002'; cat >/dev/null");
+            try
+            {
+                Ui.Click(main, new[] { "/tmp/ttyDriveFake" }, "Connection", "Bluetooth...");
+                Ui.WaitForLog(main, "XMC Board Connected - FW 1.4.2");
+                Assert.Contains(new string('0', 99), Ui.Log(main));
+                Assert.DoesNotContain(new string('0', 100), Ui.Log(main));
+                Ui.Click(main, "Connection", "Disconnect");
+            }
+            finally
+            {
+                board.Kill();
+            }
+        }
+
+        [Fact]
         public void BluetoothToAWrongPortIsLogged()
         {
             Ui.Click(main, new[] { "/tmp/ttyDriveNone" }, "Connection", "Bluetooth...");
@@ -40,6 +61,7 @@ namespace DriveDemo.Tests
         [Fact]
         public void HSSIWindowShowsBothBoardsRawValuesUntilClosed()
         {
+            Control.CheckForIllegalCrossThreadCalls = true;   // its thread leaves the labels to the UI thread
             Ui.Click(main, "View", "HSSI Diagnostics");
             Form1 hssi = Application.OpenForms.OfType<Form1>().Last();
             Label display = Ui.Find<Label>(hssi, "lb_IFStat_Display");
@@ -50,8 +72,36 @@ namespace DriveDemo.Tests
 
             Thread thread = (Thread)typeof(Form1).GetField("CommCheckThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hssi);
             hssi.Close();
+            Control.CheckForIllegalCrossThreadCalls = false;
             Assert.False(thread.IsAlive);
             Assert.True(hssi.IsDisposed);
+        }
+
+        [Fact]
+        public void HSSILatchTileKeepsAClearedFaultAndAMissedAnswerIsSkipped()
+        {
+            // the LV board leaves its first request unanswered, then reports OCD1 (bit 29) latched but no longer current
+            Process board = Ui.FakeBoard("/tmp/ttyDriveFake",
+                "read request; while read request; do printf 'Status_H_HV_Current=0\\nLatch_HV=536870912\\nResync_cntr=0\\n\\n'; done");
+            try
+            {
+                SerialPort lv = new SerialPort("/tmp/ttyDriveFake", 115200);
+                lv.Open();
+                Form1 hssi = new Form1();
+                SingletonUSB.Selected = lv;
+                typeof(Form1).GetField("p_lv", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(hssi, new Packet(2));
+                hssi.Show();
+                Label display = Ui.Find<Label>(hssi, "lb_IFStat_Display");
+                Ui.WaitFor(() => display.Text == "DEMOandTest", "a refresh after the missed one", 6000);
+                Assert.Equal(System.Drawing.Color.Red.ToArgb(), Ui.Find<Label>(hssi, "lbl_errHV_latch_b29").BackColor.ToArgb());
+                Assert.Equal(System.Drawing.Color.LawnGreen.ToArgb(), Ui.Find<Label>(hssi, "lbl_errHV_current_b29").BackColor.ToArgb());
+                hssi.Close();
+                lv.Close();
+            }
+            finally
+            {
+                board.Kill();
+            }
         }
 
         [Fact]

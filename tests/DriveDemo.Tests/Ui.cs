@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -113,6 +115,36 @@ namespace DriveDemo.Tests
                 .GetField("series", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(logger);
             List<decimal> points;
             return series.TryGetValue(name, out points) ? points : null;
+        }
+
+        /// Pulls the stand-in board's USB cable once the reader has taken the first bytes of an answer.
+        public static void UnplugDuring(Main main, params byte[] firstBytes)
+        {
+            const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+            ((System.Windows.Forms.Timer)typeof(Main).GetField("pollTimer", hidden).GetValue(main)).Stop();
+            Pump(300);   // the answers to the last poll are read
+            object usb = typeof(Main).GetField("usb", hidden).GetValue(main);
+            object device = typeof(USBIF).GetField("WinUSBInterface", hidden).GetValue(usb);
+            object pipe = device.GetType().GetProperty("InPipe").GetValue(device);
+            object link = pipe.GetType().GetField("Link", hidden).GetValue(pipe);
+            var answers = (Queue<byte>)link.GetType().GetField("answers", hidden).GetValue(link);
+            lock (answers)
+            {
+                foreach (byte b in firstBytes) answers.Enqueue(b);
+                Monitor.PulseAll(answers);
+            }
+            WaitFor(() => { lock (answers) return answers.Count == 0; }, "the reader to take the first bytes");
+            link.GetType().GetMethod("Close", hidden).Invoke(link, null);
+        }
+
+        /// A board played by a shell script for one test, on its own pty at link (socat); kill it when done.
+        public static Process FakeBoard(string link, string script)
+        {
+            File.WriteAllText(link + ".sh", script);
+            File.Delete(link);
+            Process socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + link + " \"EXEC:sh " + link + ".sh\"") { UseShellExecute = false });
+            WaitFor(() => File.Exists(link), link);
+            return socat;
         }
 
         public static void Close(Main main)
