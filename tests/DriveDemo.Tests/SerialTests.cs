@@ -17,6 +17,7 @@ namespace DriveDemo.Tests
 
         public void Dispose()
         {
+            Control.CheckForIllegalCrossThreadCalls = false;
             Ui.Close(main);
         }
 
@@ -72,7 +73,6 @@ namespace DriveDemo.Tests
 
             Thread thread = (Thread)typeof(Form1).GetField("CommCheckThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hssi);
             hssi.Close();
-            Control.CheckForIllegalCrossThreadCalls = false;
             Assert.False(thread.IsAlive);
             Assert.True(hssi.IsDisposed);
         }
