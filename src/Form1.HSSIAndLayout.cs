@@ -25,9 +25,6 @@ namespace DriveDemo
 
     public Form1()
     {
-      p_hv = new Packet(2);
-      p_lv = new Packet(2);
-
       this.InitializeComponent();
 
 
@@ -47,12 +44,10 @@ namespace DriveDemo
       lbl_errHV_latch_b00, lbl_errHV_latch_b01, lbl_errHV_latch_b02, lbl_errHV_latch_b03, lbl_errHV_latch_b04, lbl_errHV_latch_b05, lbl_errHV_latch_b06, lbl_errHV_latch_b07, lbl_errHV_latch_b08, lbl_errHV_latch_b09, lbl_errHV_latch_b10, lbl_errHV_latch_b11, lbl_errHV_latch_b12, lbl_errHV_latch_b13, lbl_errHV_latch_b14, lbl_errHV_latch_b15, lbl_errHV_latch_b16, lbl_errHV_latch_b17, lbl_errHV_latch_b18, lbl_errHV_latch_b19, lbl_errHV_latch_b20, lbl_errHV_latch_b21, lbl_errHV_latch_b22, lbl_errHV_latch_b23, lbl_errHV_latch_b24, lbl_errHV_latch_b25, lbl_errHV_latch_b26, lbl_errHV_latch_b27, lbl_errHV_latch_b28, lbl_errHV_latch_b29, lbl_errHV_latch_b30, lbl_errHV_latch_b31
       };
 
-      SingletonUSB hsv = SingletonUSB.HS_Interface;
-      hsv.EnableExternalSerial();
+      SingletonUSB.HS_Interface.EnableExternalSerial();
       p_hv = new Packet(2);
 
-      hsv = SingletonUSB.LS_Interface;
-      hsv.EnableExternalSerial();
+      SingletonUSB.LS_Interface.EnableExternalSerial();
       p_lv = new Packet(2);
     }
 

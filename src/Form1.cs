@@ -13,10 +13,7 @@ namespace DriveDemo
         //========================================================================= 
         //                               PRIVATE VARIABLES
         //========================================================================= 
-        double calc_temp; //value for memory
         float converter;
-        ushort test;
-        ushort i;
 
         LoggerWindow LogWindow;
         NTC_CalcHelper IGBT_NTC;

@@ -63,7 +63,7 @@ namespace DriveDemo
                 int delay = 1;
                 cancellationTokenSource = new CancellationTokenSource();
                 CancellationToken token = cancellationTokenSource.Token;
-                Task t = Task.Factory.StartNew(() =>
+                Task.Factory.StartNew(() =>
                 {
                     while (true)
                     {

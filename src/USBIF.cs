@@ -110,7 +110,7 @@ namespace DriveDemo
             int delay = 1;
             cancellationTokenSource = new CancellationTokenSource();
             CancellationToken token = cancellationTokenSource.Token;
-            Task t = Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(() =>
             {
                 while (true)
                 {
@@ -122,7 +122,7 @@ namespace DriveDemo
                     {
                         if (WinUSBInterface == null) return;
 
-                        int iret = WinUSBInterface.InPipe.Read(receivebuffer);
+                        WinUSBInterface.InPipe.Read(receivebuffer);
                     }
                     catch
                     {
@@ -150,13 +150,13 @@ namespace DriveDemo
                         {
                             if (WinUSBInterface == null) return;
 
-                            int iret = WinUSBInterface.InPipe.Read(ResBuffer, 1, bytesToRead);
+                            WinUSBInterface.InPipe.Read(ResBuffer, 1, bytesToRead);
                         }
                         catch
                         {
                             continue;   // pass on nothing half read: a lost device fails the next read too
                         }
-                        object res = myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ResBuffer);
+                        myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ResBuffer);
                         if (receivebuffer[0] == 0x02)
                             Connecttimer.Stop();
                     }
