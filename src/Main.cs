@@ -241,16 +241,16 @@ namespace DriveDemo
         {
             switch (data[0])
             {
-                case 0x01: // STATUSMSG: text up to 0x0A (USB) or 0x08 (serial link)
+                case (byte)USBIF.USBCMD.STATUSMSG: // text up to 0x0A (USB) or 0x08 (serial link)
                     int end = 1;
                     while (end < data.Length && data[end] != 0x0A && data[end] != 0x08)
                         end++;
                     Log(Encoding.ASCII.GetString(data, 1, end - 1), LogType.STANDARD);
                     break;
-                case 0x02: // USB_CONNECT
+                case (byte)USBIF.USBCMD.USB_CONNECT:
                     Log("XMC Board Connected - FW " + data[1] + "." + data[2] + "." + data[3], LogType.STANDARD);
                     break;
-                case 0x06: // STAT_POLL
+                case (byte)USBIF.USBCMD.STAT_POLL:
                     diagnostics.IHV_U_rms = BitConverter.ToUInt16(data, 1);
                     diagnostics.IHV_V_rms = BitConverter.ToUInt16(data, 3);
                     diagnostics.IHV_W_rms = BitConverter.ToUInt16(data, 5);
@@ -260,7 +260,7 @@ namespace DriveDemo
                     diagnostics.DutyCycle = data[13] / 100.0;
                     diagnostics.UpdateOutputPower();
                     break;
-                case 0x0A: // DIAG_LV_POLL
+                case (byte)USBIF.USBCMD.DIAG_LV_POLL:
                     diagnostics.VLV_V24_display = BitConverter.ToUInt16(data, 1);
                     diagnostics.VLV_V24_STO = BitConverter.ToUInt16(data, 3);
                     diagnostics.VLV_V6_display = BitConverter.ToUInt16(data, 5);
@@ -281,7 +281,7 @@ namespace DriveDemo
                     diagnostics.UART_ReSyncCntr = data[31];
                     diagnostics.Board_Stat_LV = BitConverter.ToUInt32(data, 32);
                     break;
-                case 0x0B: // DIAG_HV_POLL
+                case (byte)USBIF.USBCMD.DIAG_HV_POLL:
                     diagnostics.VHV_ACR_display = BitConverter.ToUInt16(data, 1);
                     diagnostics.VHV_DCL_display = BitConverter.ToUInt16(data, 3);
                     diagnostics.VHV_V15_display = BitConverter.ToUInt16(data, 5);
@@ -305,7 +305,7 @@ namespace DriveDemo
                     diagnostics.Fault_HV_stat = data[41];
                     diagnostics.UART_stat_HV = data[42];
                     break;
-                case 0x0D: // DIAG_PARAM: 512 records of name (8 ASCII) and i16 value
+                case (byte)USBIF.USBCMD.DIAG_PARAM: // 512 records of name (8 ASCII) and i16 value
                     List<ParameterDB> parameters = new List<ParameterDB>();
                     for (int i = 0; i < 512; i++)
                     {
@@ -316,16 +316,16 @@ namespace DriveDemo
                     parameterGrid.DataSource = parameters;
                     Log(parameters.Count + " parameters read", LogType.STANDARD);
                     break;
-                case 0x11: // OSC_STAT
+                case (byte)USBIF.USBCMD.OSC_STAT:
                     string[] states = { "idle", "armed", "data ready" };
                     Log("Scope: " + (data[1] < states.Length ? states[data[1]] : "state " + data[1]), LogType.STANDARD);
                     break;
-                case 0x13: // OSC_READ: channel, block, 512 samples
+                case (byte)USBIF.USBCMD.OSC_READ: // channel, block, 512 samples
                     for (int i = 0; i < 512; i++)
                         logWindow.RealtimeChartAddPoint("OSC" + data[1], BitConverter.ToInt16(data, 4 + 2 * i));
                     Log("Scope channel " + data[1] + " block " + BitConverter.ToUInt16(data, 2) + " read", LogType.STANDARD);
                     break;
-                case 0x15: // GET_CONFIG: the five bytes SendInverterConfig sends
+                case (byte)USBIF.USBCMD.GET_CONFIG: // the five bytes SendInverterConfig sends
                     inverterConfig = new InverterConfig
                     {
                         PolePairs = data[1],
@@ -342,13 +342,13 @@ namespace DriveDemo
                         + ", slew rates U/V/W " + inverterConfig.U_slewrate + "/" + inverterConfig.V_slewrate + "/" + inverterConfig.W_slewrate
                         + ", manual " + inverterConfig.ManualMode + ", auto start " + inverterConfig.AutoStart + ", IGBT OT shutdown " + data[5], LogType.STANDARD);
                     break;
-                case 0x16: // WRITE_CONFIG_TO_FLASH
+                case (byte)USBIF.USBCMD.WRITE_CONFIG_TO_FLASH:
                     if (data[1] == 0)
                         Log("Inverter config written to flash", LogType.STANDARD);
                     else
                         Log("ERROR: Inverter config not written to flash (" + data[1] + ")", LogType.ERROR);
                     break;
-                case 0x18: // GET_HV_VERSION
+                case (byte)USBIF.USBCMD.GET_HV_VERSION:
                     Log("HV Board FW " + data[1] + "." + data[2] + "." + data[3], LogType.STANDARD);
                     break;
                 default:

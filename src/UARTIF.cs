@@ -101,7 +101,7 @@ namespace DriveDemo
                                 }
                             }
 
-                            else if (CMDByte == (byte)1)
+                            else if (CMDByte == (byte)USBIF.USBCMD.STATUSMSG)
                             {
                                 byte[] resBuffer = new byte[100 + 1];
                                 resBuffer[0] = ReceiveBuffer[0];
@@ -158,7 +158,7 @@ namespace DriveDemo
         { 
             byte[] buffer = new byte[16];
 
-            buffer[0] = 0x02;
+            buffer[0] = (byte)USBIF.USBCMD.USB_CONNECT;
 
             if (MySerialPort.IsOpen)
                 MySerialPort.Write(buffer, 0, 16);
@@ -218,7 +218,7 @@ namespace DriveDemo
         {
             byte[] buffer = new byte[16];
 
-            buffer[0] = 0x03;
+            buffer[0] = (byte)USBIF.USBCMD.TOGGLE_LED;
 
             if (MySerialPort.IsOpen)
                 MySerialPort.Write(buffer, 0, 16);

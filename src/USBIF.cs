@@ -157,10 +157,10 @@ namespace DriveDemo
                             continue;   // pass on nothing half read: a lost device fails the next read too
                         }
                         myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ResBuffer);
-                        if (receivebuffer[0] == 0x02)
+                        if (receivebuffer[0] == (byte)USBCMD.USB_CONNECT)
                             Connecttimer.Stop();
                     }
-                    else if (receivebuffer[0] == (byte)1)
+                    else if (receivebuffer[0] == (byte)USBCMD.STATUSMSG)
                     {
                         bytesToRead = 400;
 
@@ -187,7 +187,7 @@ namespace DriveDemo
 
                         myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ResBuffer);
                     }
-                    else if (receivebuffer[0] == 0x0D)
+                    else if (receivebuffer[0] == (byte)USBCMD.DIAG_PARAM)
                     {
                         bytesToRead = 2 * 5 * 512;
 
@@ -205,7 +205,7 @@ namespace DriveDemo
                         myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ResBuffer);
 
                     }
-                    else if (receivebuffer[0] == 0x16)
+                    else if (receivebuffer[0] == (byte)USBCMD.WRITE_CONFIG_TO_FLASH)
                     { }
                     else
                         myFormControl.Invoke((MethodInvoker)(() =>
@@ -277,7 +277,7 @@ namespace DriveDemo
         {
             byte[] buffer = new byte[1];
 
-            buffer[0] = 0x02;
+            buffer[0] = (byte)USBCMD.USB_CONNECT;
 
             if (DeviceConnected)
                 WinUSBInterface.OutPipe.Write(buffer);
@@ -358,7 +358,7 @@ namespace DriveDemo
             if (!BluetoothMode)
             {
                 byte[] buffer = new byte[1];
-                buffer[0] = 0x03;
+                buffer[0] = (byte)USBCMD.TOGGLE_LED;
                 if (DeviceConnected)
                     WinUSBInterface.OutPipe.Write(buffer);
                 else
@@ -381,15 +381,15 @@ namespace DriveDemo
 
         public void MotorStart()
         {
-            SendData((byte)0x04);
+            SendData((byte)USBCMD.MOT_START);
         }
         public void MotorStop()
         {
-            SendData((byte)0x05);
+            SendData((byte)USBCMD.MOT_STOP);
         }
         public void StatusPoll()
         {
-            SendData((byte)0x06);
+            SendData((byte)USBCMD.STAT_POLL);
         }
         public void SetOffset()
         {
@@ -398,24 +398,24 @@ namespace DriveDemo
 
         public void DiagPoll_LV()
         {
-            SendData((byte)0x0A);
+            SendData((byte)USBCMD.DIAG_LV_POLL);
         }
         public void DiagPoll_HV()
         {
-            SendData((byte)0x0B);
+            SendData((byte)USBCMD.DIAG_HV_POLL);
         }
         public void DiagPoll_Parameter()
         {
-            SendData((byte)0x0D);
+            SendData((byte)USBCMD.DIAG_PARAM);
         }
         public void DiagPoll_ParameterFromRCPU()
         {
-            SendData((byte)0x0E);
+            SendData((byte)USBCMD.DIAG_PARAM_RCPU);
         }
 
         public void SetParameter(uint id, float value)
         {
-            TxBuffer[0] = 0x0F;
+            TxBuffer[0] = (byte)USBCMD.SET_PARAM;
             byte[] idbytes = BitConverter.GetBytes(id);
             TxBuffer[1] = idbytes[0];
             TxBuffer[2] = idbytes[1];
@@ -433,7 +433,7 @@ namespace DriveDemo
 
         public void Reset_ERROR_HV()
         {
-            SendData((byte)0x0C);
+            SendData((byte)USBCMD.RESET_ERROR);
         }
 
         public void SetSpeed(float speed)
