@@ -555,22 +555,22 @@ namespace DriveDemo
             {
                 switch (value)
                 {
-                    case 0:
+                    case (byte)IFModes.none:
                         lb_IFMode.Text = "---";
                         break;
-                    case 1:
+                    case (byte)IFModes.USB:
                         lb_IFMode.Text = "USB";
                         break;
-                    case 2:
+                    case (byte)IFModes.BlueTooth:
                         lb_IFMode.Text = "BT";
                         break;
-                    case 3:
+                    case (byte)IFModes.ECAT:
                         lb_IFMode.Text = "ECAT";
                         break;
-                    case 4:
+                    case (byte)IFModes.WiFi:
                         lb_IFMode.Text = "WiFi";
                         break;
-                    case 5:
+                    case (byte)IFModes.RS485:
                         lb_IFMode.Text = "RS485";
                         break;
                     default:

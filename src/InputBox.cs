@@ -26,7 +26,7 @@ namespace DriveDemo
             prompt.KeyPreview = true;
             prompt.KeyPress += (sender, e) =>
             {
-                if (e.KeyChar == (char)13) prompt.Close();
+                if (e.KeyChar == (char)Keys.Enter) prompt.Close();
             };
             textBox.Select();
             using (prompt)
@@ -58,7 +58,7 @@ namespace DriveDemo
             prompt.KeyPreview = true;
             prompt.KeyPress += (sender, e) =>
             {
-                if (e.KeyChar == (char)13) prompt.Close();
+                if (e.KeyChar == (char)Keys.Enter) prompt.Close();
             };
             textBox.Select();
             textBox.SelectionStart = 0;
