@@ -52,11 +52,11 @@ namespace DriveDemo
                     this.lb_FanMain_speed.Text = "----";
                     break;
                 case 0x0003: //Running
-                    this.lb_FanMain_DC.Text = ((float)DC).ToString("##0.#") + "%";
+                    this.lb_FanMain_DC.Text = DC.ToString("##0.#") + "%";
                     this.lb_FanMain_speed.Text = RPM.ToString("###0");
 
-                    LogWindow.RealtimeChartAddPoint("MainFanDuty", (decimal)DC);
-                    LogWindow.RealtimeChartAddPoint("MainFanRPM", (decimal)RPM);
+                    LogWindow.RealtimeChartAddPoint("MainFanDuty", DC);
+                    LogWindow.RealtimeChartAddPoint("MainFanRPM", RPM);
 
                     break;
                 default:
@@ -105,7 +105,7 @@ namespace DriveDemo
                         break;
                 }
 
-                LogWindow.RealtimeChartAddPoint("SELV_Fault", (decimal)value);
+                LogWindow.RealtimeChartAddPoint("SELV_Fault", value);
             }
         }
 
@@ -252,7 +252,7 @@ namespace DriveDemo
                         break;
                 }
 
-                LogWindow.RealtimeChartAddPoint("HV_Fault", (decimal)value);
+                LogWindow.RealtimeChartAddPoint("HV_Fault", value);
             }
         }
 
@@ -308,7 +308,7 @@ namespace DriveDemo
             set
             {
                 lb_ReSync_cntr.Text = "ReSync: " + (value).ToString("##0");
-                LogWindow.RealtimeChartAddPoint("ReSyncCount", (decimal)value);
+                LogWindow.RealtimeChartAddPoint("ReSyncCount", value);
             }
 
         }
@@ -388,7 +388,7 @@ namespace DriveDemo
         {
             set
             {
-                cos_phi = Math.Cos(((double)value / 32767.0d) * 2.0d * Math.PI);
+                cos_phi = Math.Cos((value / 32767.0d) * 2.0d * Math.PI);
                 lb_PHV_phase.Text = cos_phi.ToString("0.00");
                 LogWindow.RealtimeChartAddPoint("cos_phi", (decimal)cos_phi);
             }

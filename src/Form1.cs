@@ -267,7 +267,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.23092M;
+                Decimal volt = value * 0.23092M;
                 lb_VHV_ACR.Text = volt.ToString("##0.#") + "V";
                 LogWindow.RealtimeChartAddPoint("V_ACR", volt);
             }
@@ -276,7 +276,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.23092M;
+                Decimal volt = value * 0.23092M;
                 lb_VHV_DCL.Text = volt.ToString("##0.#") + "V";
                 LogWindow.RealtimeChartAddPoint("VDCLink", volt);
 
@@ -288,7 +288,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.0052M;
+                Decimal volt = value * 0.0052M;
                 lb_VHV_15V.Text = volt.ToString("##0.0#") + "V";
                 LogWindow.RealtimeChartAddPoint("V15", volt);
             }
@@ -297,7 +297,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.0052M;
+                Decimal volt = value * 0.0052M;
                 lb_VHV_GD_SUP.Text = volt.ToString("##0.#") + "V";
                 LogWindow.RealtimeChartAddPoint("V_GD_SUP", volt);
             }
@@ -306,7 +306,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.0016113M;
+                Decimal volt = value * 0.0016113M;
                 lb_VHV_5V.Text = volt.ToString("##0.#") + "V";
                 LogWindow.RealtimeChartAddPoint("V5", volt);
             }
@@ -315,7 +315,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.0016113M;
+                Decimal volt = value * 0.0016113M;
                 lb_VHV_3V3uC.Text = volt.ToString("##0.#") + "V";
                 LogWindow.RealtimeChartAddPoint("V33_MCU_HV", volt);
             }
@@ -324,7 +324,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.0016113M;
+                Decimal volt = value * 0.0016113M;
                 lb_VHV_3V3Sense.Text = volt.ToString("##0.#") + "V";
                 LogWindow.RealtimeChartAddPoint("V33_Sensor", volt);
             }
@@ -452,7 +452,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.00813M;
+                Decimal volt = value * 0.00813M;
                 lb_VLV_24V.Text = volt.ToString("##0.#V");
                 LogWindow.RealtimeChartAddPoint("V24", volt);
             }
@@ -461,7 +461,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.00813M;
+                Decimal volt = value * 0.00813M;
                 lb_VLV_24V_STO.Text = volt.ToString("##0.#V");
                 LogWindow.RealtimeChartAddPoint("V24_STO", volt);
             }
@@ -470,7 +470,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.00242M;
+                Decimal volt = value * 0.00242M;
                 lb_VLV_6V.Text = volt.ToString("##0.#V");
                 LogWindow.RealtimeChartAddPoint("V6", volt);
             }
@@ -479,7 +479,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.00308M;
+                Decimal volt = value * 0.00308M;
                 lb_VLV_9VSpeed.Text = volt.ToString("##0.#V");
                 LogWindow.RealtimeChartAddPoint("V9_SPEED", volt);
             }
@@ -488,7 +488,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.0016113M;
+                Decimal volt = value * 0.0016113M;
                 lb_VLV_V5GPHSSI.Text = volt.ToString("##0.#V");
                 LogWindow.RealtimeChartAddPoint("V5_GPHSSI", volt);
             }
@@ -497,7 +497,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.0016113M;
+                Decimal volt = value * 0.0016113M;
                 lb_VLV_V5CAN.Text = volt.ToString("##0.#V");
                 LogWindow.RealtimeChartAddPoint("V5_CAN", volt);
             }
@@ -506,7 +506,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.0016113M;
+                Decimal volt = value * 0.0016113M;
                 lb_VLV_V5Sense.Text = volt.ToString("##0.#V");
                 LogWindow.RealtimeChartAddPoint("V5_Sensor", volt);
             }
@@ -515,7 +515,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.0016113M;
+                Decimal volt = value * 0.0016113M;
                 lb_VLV_V5Display.Text = volt.ToString("##0.#V");
                 LogWindow.RealtimeChartAddPoint("V5_Display", volt);
             }
@@ -524,7 +524,7 @@ namespace DriveDemo
         {
             set
             {
-                Decimal volt = (Decimal)value * 0.0016113M;
+                Decimal volt = value * 0.0016113M;
                 lb_VLV_VUSBin.Text = volt.ToString("##0.#V");
                 LogWindow.RealtimeChartAddPoint("VUSB", volt);
             }

@@ -27,7 +27,7 @@ namespace DriveDemo
             TempInK = 0;
             try
             {
-                TempInK = (Rpu * ((decimal)ADCReading * ADC_Vref / (ADC_Res))) / (Vpu - ((decimal)ADCReading * ADC_Vref / ADC_Res));
+                TempInK = (Rpu * (ADCReading * ADC_Vref / (ADC_Res))) / (Vpu - (ADCReading * ADC_Vref / ADC_Res));
                 TempInK = (decimal)Math.Log((double)TempInK/(double)R25C);
                 TempInK = (TempInK / beta + 0.0033540164346805299345966795m);
                 TempInK = 1 / TempInK - 273.15m;

@@ -91,7 +91,7 @@ namespace DriveDemo
                                         CMDByte = 0;
                                         try
                                         {
-                                            myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)resBuffer);
+                                            myFormControl.Invoke(myFormControl.DataReceivedDelegate, resBuffer);
                                         }
                                         catch
                                         {
@@ -112,7 +112,7 @@ namespace DriveDemo
                                     {
                                         CMDByte = 0;
 
-                                        myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)resBuffer);
+                                        myFormControl.Invoke(myFormControl.DataReceivedDelegate, resBuffer);
 
                                         break;
                                     }
@@ -122,7 +122,7 @@ namespace DriveDemo
                             else
                             {
                                 CMDByte = 0;
-                                myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ReceiveBuffer);
+                                myFormControl.Invoke(myFormControl.DataReceivedDelegate, ReceiveBuffer);
                             }
                         }
                         Thread.Sleep(delay);

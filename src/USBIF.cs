@@ -156,7 +156,7 @@ namespace DriveDemo
                         {
                             continue;   // pass on nothing half read: a lost device fails the next read too
                         }
-                        myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ResBuffer);
+                        myFormControl.Invoke(myFormControl.DataReceivedDelegate, ResBuffer);
                         if (receivebuffer[0] == (byte)USBCMD.USB_CONNECT)
                             Connecttimer.Stop();
                     }
@@ -185,7 +185,7 @@ namespace DriveDemo
                         }
 
 
-                        myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ResBuffer);
+                        myFormControl.Invoke(myFormControl.DataReceivedDelegate, ResBuffer);
                     }
                     else if (receivebuffer[0] == (byte)USBCMD.DIAG_PARAM)
                     {
@@ -202,7 +202,7 @@ namespace DriveDemo
                             continue;   // pass on nothing half read: a lost device fails the next read too
                         }
 
-                        myFormControl.Invoke(myFormControl.DataReceivedDelegate, (Object)ResBuffer);
+                        myFormControl.Invoke(myFormControl.DataReceivedDelegate, ResBuffer);
 
                     }
                     else if (receivebuffer[0] == (byte)USBCMD.WRITE_CONFIG_TO_FLASH)
@@ -489,7 +489,7 @@ namespace DriveDemo
             TxBuffer[1] = cfg.PolePairs;
             TxBuffer[2] = cfg.V_per_Hz_Factor;
             TxBuffer[3] = cfg.V_offset;
-            TxBuffer[4] = (byte)((byte)cfg.U_slewrate | (cfg.V_slewrate << 2) | (cfg.W_slewrate << 4) | (cfg.ManualMode << 6) | (cfg.AutoStart << 7));
+            TxBuffer[4] = (byte)(cfg.U_slewrate | (cfg.V_slewrate << 2) | (cfg.W_slewrate << 4) | (cfg.ManualMode << 6) | (cfg.AutoStart << 7));
             TxBuffer[5] = cfg.IGBT_OT_shutdown;
 
             SendData(TxBuffer);
